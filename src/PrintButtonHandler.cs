@@ -1,10 +1,12 @@
 using System;
+using System.Reactive.Disposables;
 using System.Xml.Linq;
 using Plugin.Sdk.Attributes;
 using Plugin.Sdk.Interfaces;
 using Resto.Front.Api;
 using Resto.Front.Api.Data.Organization.Sections;
 using Resto.Front.Api.Data.Print;
+using Resto.Front.Api.UI;
 using Serilog;
 
 namespace Plugin.App.EventHandlers
@@ -13,7 +15,7 @@ namespace Plugin.App.EventHandlers
 	/// The handler registers its menu button in the constructor, so the button exists for the whole
 	/// lifetime of the instance.
 	/// </summary>
-	[PrecreationAttribute]
+	[Precreation]
 	public sealed class PrintButtonHandler : IEventsHandler, IDisposable
 	{
 		private readonly IDisposable _subscription;
@@ -25,7 +27,7 @@ namespace Plugin.App.EventHandlers
 			_operations = operations;
 			_logger = logger;
 
-			var disposables = new System.Reactive.Disposables.CompositeDisposable();
+			var disposables = new CompositeDisposable();
 
 			// The returned token removes the button; Dispose releases it through the composite.
 			disposables.Add(_operations.AddButtonToPluginsMenu("Print Test", OnPrintTest));
@@ -33,7 +35,7 @@ namespace Plugin.App.EventHandlers
 			_subscription = disposables;
 		}
 
-		private void OnPrintTest((Resto.Front.Api.UI.IViewManager viewManager, IReceiptPrinter receiptPrinter) args)
+		private void OnPrintTest((IViewManager viewManager, IReceiptPrinter receiptPrinter) args)
 		{
 			try
 			{
