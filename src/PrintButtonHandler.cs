@@ -4,7 +4,6 @@ using System.Xml.Linq;
 using Plugin.Sdk.Attributes;
 using Plugin.Sdk.Interfaces;
 using Resto.Front.Api;
-using Resto.Front.Api.Data.Organization.Sections;
 using Resto.Front.Api.Data.Print;
 using Resto.Front.Api.UI;
 using Serilog;
@@ -78,8 +77,8 @@ namespace Plugin.App.EventHandlers
 				// The receipt printer is tried first, then bill, then document printers, with the
 				// report printer as the final fallback.
 				var printer = _operations.TryGetReceiptChequePrinter(false) ??
-				              _operations.TryGetBillPrinter((IRestaurantSection)null, false) ??
-				              _operations.TryGetDocumentPrinter((IRestaurantSection)null, false) ??
+				              _operations.TryGetBillPrinter(null, false) ??
+				              _operations.TryGetDocumentPrinter(null, false) ??
 				              _operations.GetReportPrinter();
 				_operations.Print(printer, document, false);
 			}
