@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Xml.Linq;
 using Resto.Front.Api;
-using Resto.Front.Api.Data.Organization.Sections;
-using Resto.Front.Api.Data.Print;
 
 namespace Plugin.App.EventHandlers
 {
@@ -176,11 +174,11 @@ namespace Plugin.App.EventHandlers
 				var amountWithoutVat = 200m;
 				// Each rate gives five cells that fill one table row, e.g. 15% of 200 is a $30.00
 				// tip and 150 + 30 + 1.2 is a $181.20 total.
-				var items = new[] { Convert.ToDecimal(10) / 100, Convert.ToDecimal(15) / 100, Convert.ToDecimal(20) / 100 }
+				var items = new[] { 10m / 100, 15m / 100, 20m / 100 }
 					.SelectMany(percent =>
 					{
 						var tipAmount = amountWithoutVat * percent;
-						var totalWithTip = 150m + tipAmount + 12.0m / 10;
+						var totalWithTip = 150m + tipAmount + 1.2m;
 
 						return new object[]
 						{
