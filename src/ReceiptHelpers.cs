@@ -13,7 +13,7 @@ namespace Plugin.App.EventHandlers
 		/// </summary>
 		public static void AddPaymentData(this XElement result)
 		{
-			var typeToUpper = "payment_Type".ToUpper();
+			var paymentTypeToUpper = "payment_Type".ToUpper();
 			var cardTypeToUpper = "card_Type".ToUpper();
 
 			var account = "*4444";
@@ -28,7 +28,7 @@ namespace Plugin.App.EventHandlers
 			var tipAmount = 12.48m;
 			var feeAmount = 1.93m;
 
-			result.Add(new XElement("pair", new XAttribute("left", typeToUpper + " " + cardTypeToUpper), new XAttribute("right", account)));
+			result.Add(new XElement("pair", new XAttribute("left", paymentTypeToUpper + " " + cardTypeToUpper), new XAttribute("right", account)));
 			result.Add(new XElement("pair", new XAttribute("left", "ORDER NUMBER"), new XAttribute("right", "#" + OrderNumber)));
 
 			result.Add(new XElement("left", "RefID:" + RefId));
@@ -192,7 +192,7 @@ namespace Plugin.App.EventHandlers
 
 				// The five columns match the five cells per row; the width-4 columns on each side
 				// leave the cells empty as margins.
-				var flowDocument = new XElement("table",
+				var table = new XElement("table",
 					new XElement("columns",
 						new XElement("column", new XAttribute("width", 4)),
 						new XElement("column", new XAttribute("align", "center")),
@@ -206,7 +206,7 @@ namespace Plugin.App.EventHandlers
 						new XElement("ct", "Total"),
 						new XElement("ct", string.Empty),
 						items));
-				element.Add(flowDocument);
+				element.Add(table);
 			}
 		}
 	}
